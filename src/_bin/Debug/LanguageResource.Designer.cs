@@ -484,7 +484,7 @@ namespace Log4shellScanner.bin.Debug {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Gefährdet.
+        ///   Looks up a localized string similar to Found Vulnerabilities.
         /// </summary>
         internal static string VulnerabilityFound {
             get {
@@ -493,7 +493,7 @@ namespace Log4shellScanner.bin.Debug {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Found Vulnerabilities.
+        ///   Looks up a localized string similar to Gefährdet.
         /// </summary>
         internal static string VulnerabilityFound_ge {
             get {
