@@ -10,6 +10,7 @@ namespace Log4shellScanner
     {
         static int files, directories, vf, pvf;
         static string[] vulnerabilities;
+        static readonly string[] log4j = { "log4j" };
         static string vfLabel, pvfLabel;
 
         /// <summary>
@@ -99,7 +100,7 @@ namespace Log4shellScanner
                             vf++;
                             Console.WriteLine(vfLabel + ": " + entry.FullName);
                         }
-                        else if (CommonFunctions.compareText(new[] { "log4j" }, entry.Name))
+                        else if (CommonFunctions.compareText(log4j, entry.Name))
                         {
                             pvf++;
                             Console.WriteLine(pvfLabel + ": " + entry.FullName);
